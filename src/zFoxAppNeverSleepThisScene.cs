@@ -1,0 +1,11 @@
+using UnityEngine; using System.Collections;
+
+public class zFoxAppNeverSleepThisScene : MonoBehaviour {
+	// Use this for initialization
+	void Start () {
+		zFoxAppNeverSleep go = zFoxAppNeverSleep.GetInstance();
+		// GetInstance returns null when no object named "zFoxAppNeverSleep" exists, and this call
+		// then throws.
+		go.SetNeverSleepScene();
+	}
+}
