@@ -1,5 +1,7 @@
 using UnityEngine;
 
+public enum GAMESTATE { PLAY, GAMEOVER, STAGECLEAR }
+
 /// <summary>
 /// Drives the run: applies tilt and swipe movement, gravity, star and ripple bounces, enemy damage,
 /// the trailing dead line, camera follow and the HUD, and records the score when the run ends.

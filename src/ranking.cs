@@ -2,6 +2,11 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
+/// <summary>
+/// The slots of SaveData.AchivementFlag; slot 9 is set when all nine are.
+/// </summary>
+public enum ACHIVEMENTFLAG { HEIGHT30, HEIGHT100, HEIGHT300, HEIGHT500, HEIGHT1000, SPEEDSTAR, STRAGET10, STRAGET100, TOPSTAR }
+
 public class RankingDataItem{
 	public RankingDataItem(string name, int hiscore, int height, int starGetCount = 0){
 		this.Name = name;
