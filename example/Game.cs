@@ -42,13 +42,13 @@ public static class Game {
 
 	public static string Command(string line) {
 		string[] word = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-		float value = word.Length > 2 ? float.Parse(word[2], CultureInfo.InvariantCulture) : word.Length > 1 && word[0] != "click" ? float.Parse(word[1], CultureInfo.InvariantCulture) : 0;
+		float Number(int index) { return float.Parse(word[index], CultureInfo.InvariantCulture); }
 		switch (word.Length > 0 ? word[0] : "") {
 		case "": return "";
 		case "show": return Show();
-		case "frames": Frames((int)value); return "";
-		case "tilt": Input.acceleration.x = value; return "";
-		case "axis": Input.horizontal = value; return "";
+		case "frames": Frames((int)Number(1)); return "";
+		case "tilt": Input.acceleration.x = Number(1); return "";
+		case "axis": Input.horizontal = Number(1); return "";
 		case "click":
 			MenuObject_Button button = Engine.Objects.Where(o => o.transform.parent == null).Select(o => MenuObject_Button.FindMessage(o, word[1])).FirstOrDefault(b => b && b.gameObject.activeInHierarchy);
 			if (!button) return "no button " + word[1] + "\n";
@@ -59,7 +59,7 @@ public static class Game {
 		case "drag":
 			MenuObject_Slidebar slider = Active<MenuObject_Slidebar>().FirstOrDefault(s => s.label == word[1]);
 			if (!slider) return "no slider " + word[1] + "\n";
-			Input.mousePosition = new Vector3(value * Screen.width, 0, 0);
+			Input.mousePosition = new Vector3(Number(2) * Screen.width, 0, 0);
 			slider.SendMessage("OnMouseDrag");
 			Frames(1);
 			return "";
@@ -70,7 +70,7 @@ public static class Game {
 			Frames(1);
 			Input.mousePressed = false;
 			for (int i = 0; i < 10; i++) {
-				Input.mousePosition.x += value / 10;
+				Input.mousePosition.x += Number(1) / 10;
 				Frames(1);
 			}
 			Input.mouseHeld = false;
