@@ -41,7 +41,7 @@ namespace UnityEngine {
 			Time.deltaTime = step;
 			Time.time += step;
 			List<MonoBehaviour> fresh;
-			while ((fresh = Behaviours().Where(b => !b.started).ToList()).Count > 0) {
+			while ((fresh = All<MonoBehaviour>().Where(b => !b.started).ToList()).Count > 0) {
 				foreach (MonoBehaviour b in fresh) {
 					b.started = true;
 					Call(b, "Start", null);
@@ -70,10 +70,8 @@ namespace UnityEngine {
 			return objects.SelectMany(o => o.components.OfType<T>()).Where(Live).ToList();
 		}
 
-		static List<MonoBehaviour> Behaviours() { return All<MonoBehaviour>(); }
-
 		static void Run(string method) {
-			foreach (MonoBehaviour b in Behaviours()) {
+			foreach (MonoBehaviour b in All<MonoBehaviour>()) {
 				if (b.started && Live(b)) Call(b, method, null);
 			}
 		}
