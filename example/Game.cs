@@ -114,7 +114,8 @@ public static class Game {
 		return s.ToString();
 	}
 
-	static int Marks(string name) {
+	/// <summary>How many of name1..name5 are shown.</summary>
+	public static int Marks(string name) {
 		return Enumerable.Range(1, 5).Count(i => GameObject.Find(name + i).GetComponent<SpriteRenderer>().enabled);
 	}
 

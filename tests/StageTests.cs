@@ -19,8 +19,6 @@ public class StageTests {
 		return Engine.Objects.Where(o => name(o.name) && o.transform.parent && o.transform.parent.name == "Stage").ToArray();
 	}
 
-	static int Marks(string name) { return Enumerable.Range(1, 5).Count(i => Find<SpriteRenderer>(name + i).enabled); }
-
 	static int Score() { return int.Parse(Text("HUD_ScoreText").Split(' ')[1]); }
 
 	/// <summary>Takes every star, ripple and enemy out of play: the player meets only what a test puts in its way.</summary>
@@ -57,8 +55,8 @@ public class StageTests {
 		Play();
 		Do("frames 60");
 		Assert.True(Score() >= 500);
-		Assert.Equal(1, Marks("SpeedMark"));
-		Assert.Equal(2, Marks("PlayerLife"));
+		Assert.Equal(1, Game.Marks("SpeedMark"));
+		Assert.Equal(2, Game.Marks("PlayerLife"));
 		Do("tilt 1", "frames 100");
 		Assert.InRange(player.transform.position.x, 2.5f, 2.7f);
 		Assert.Equal(-20, Camera.main.transform.rotation.eulerAngles.z, 1);
@@ -131,15 +129,15 @@ public class StageTests {
 		GameObject a = OnStage(name => name == "Star1")[0], b = OnStage(name => name == "Star2")[0];
 		Hit(b);
 		Hit(a);
-		Assert.Equal(1, Marks("SpeedMark"));
+		Assert.Equal(1, Game.Marks("SpeedMark"));
 		Hit(a);
-		Assert.Equal(2, Marks("SpeedMark"));
+		Assert.Equal(2, Game.Marks("SpeedMark"));
 		Assert.True(a);
 		Hit(a);
-		Assert.Equal(3, Marks("SpeedMark"));
+		Assert.Equal(3, Game.Marks("SpeedMark"));
 		Assert.False(a);
 		Hit(b);
-		Assert.Equal(1, Marks("SpeedMark"));
+		Assert.Equal(1, Game.Marks("SpeedMark"));
 	}
 
 	[Fact]
@@ -148,12 +146,12 @@ public class StageTests {
 		Clear();
 		GameObject[] enemies = OnStage(name => name == "EnemyA1");
 		Hit(enemies[0], false);
-		Assert.Equal(1, Marks("PlayerLife"));
+		Assert.Equal(1, Game.Marks("PlayerLife"));
 		Assert.False(enemies[0]);
 		foreach (GameObject ripple in OnStage(name => name == "Ripple").Take(4)) Hit(ripple, false);
-		Assert.Equal(5, Marks("SpeedMark"));
+		Assert.Equal(5, Game.Marks("SpeedMark"));
 		Hit(enemies[1], false);
-		Assert.Equal(1, Marks("PlayerLife"));
+		Assert.Equal(1, Game.Marks("PlayerLife"));
 		Assert.False(enemies[1]);
 	}
 }
