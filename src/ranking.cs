@@ -159,6 +159,7 @@ public class SaveData {
 			PlayerPrefs.SetInt("ControllerType",ControllerType );
 			PlayerPrefs.SetFloat("ControllerVX",ControllerVX );
 			PlayerPrefs.SetInt("ControllerLPF",(ControllerLPF)? 1 : 0 );
+			PlayerPrefs.SetInt("Langeuge",Langeuge );
 			
 			PlayerPrefs.Save();
 		} catch (Exception e) {
@@ -217,6 +218,7 @@ public class SaveData {
 			ControllerType = PlayerPrefs.GetInt("ControllerType");
 			ControllerVX = PlayerPrefs.GetFloat("ControllerVX");
 			ControllerLPF = (PlayerPrefs.GetInt("ControllerLPF") == 1 )? true : false;
+			Langeuge = PlayerPrefs.GetInt("Langeuge");
 		
 		} catch (Exception e) {
 			Debug.Log("--- SaveData.Load >> Load Error ");

@@ -31,6 +31,7 @@ public class SaveDataTests {
 		SaveData.BGMVolume = 0.3f;
 		SaveData.ControllerVX = 0.5f;
 		SaveData.ControllerLPF = false;
+		SaveData.Langeuge = 1;
 		Assert.True(SaveData.Save());
 
 		SaveData.Init();
@@ -40,7 +41,7 @@ public class SaveDataTests {
 		Assert.Equal(("a", 40000, 300, 5), (item.Name, item.Hiscore, item.Height, item.StarGetCount));
 		Assert.True(SaveData.AchivementFlag[(int)ACHIVEMENTFLAG.HEIGHT100]);
 		Assert.Equal(1, SaveData.AchivementFlag.Count(f => f));
-		Assert.Equal((0.3f, 1f, 0.5f, false), (SaveData.BGMVolume, SaveData.SEVolume, SaveData.ControllerVX, SaveData.ControllerLPF));
+		Assert.Equal((0.3f, 1f, 0.5f, false, 1), (SaveData.BGMVolume, SaveData.SEVolume, SaveData.ControllerVX, SaveData.ControllerLPF, SaveData.Langeuge));
 		Assert.NotEqual("non", SaveData.SaveDate);
 	}
 
