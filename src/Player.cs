@@ -213,9 +213,7 @@ public class Player : MonoBehaviour {
 		}
 		for (int i=1;i<=5;i++){
 			GameObject spNum = GameObject.Find(string.Format("PlayerLife{0}",i));
-			// Uses i < life, so one fewer marker is shown than the remaining lives; at 3 lives,
-			// markers 1 and 2 show.
-			spNum.GetComponent<SpriteRenderer>().enabled = (i < life)? true : false;
+			spNum.GetComponent<SpriteRenderer>().enabled = (i < life+1)? true : false;
 		}
 	}
 	

@@ -56,7 +56,7 @@ public class StageTests {
 		Do("frames 60");
 		Assert.True(Score() >= 500);
 		Assert.Equal(1, Game.Marks("SpeedMark"));
-		Assert.Equal(2, Game.Marks("PlayerLife"));
+		Assert.Equal(3, Game.Marks("PlayerLife"));
 		Do("tilt 1", "frames 100");
 		Assert.InRange(player.transform.position.x, 2.5f, 2.7f);
 		Assert.Equal(-20, Camera.main.transform.rotation.eulerAngles.z, 1);
@@ -146,12 +146,12 @@ public class StageTests {
 		Clear();
 		GameObject[] enemies = OnStage(name => name == "EnemyA1");
 		Hit(enemies[0], false);
-		Assert.Equal(1, Game.Marks("PlayerLife"));
+		Assert.Equal(2, Game.Marks("PlayerLife"));
 		Assert.False(enemies[0]);
 		foreach (GameObject ripple in OnStage(name => name == "Ripple").Take(4)) Hit(ripple, false);
 		Assert.Equal(5, Game.Marks("SpeedMark"));
 		Hit(enemies[1], false);
-		Assert.Equal(1, Game.Marks("PlayerLife"));
+		Assert.Equal(2, Game.Marks("PlayerLife"));
 		Assert.False(enemies[1]);
 	}
 }
