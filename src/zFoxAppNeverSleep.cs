@@ -180,8 +180,7 @@ public class zFoxAppNeverSleep : MonoBehaviour {
 	}
 	
 	public bool IsNeverSleep() {
-		// -1 is the value of SleepTimeout.NeverSleep.
-		return ( Screen.sleepTimeout == -1 );
+		return ( Screen.sleepTimeout == SleepTimeout.NeverSleep );
 	}
 	
 	public void SetNeverSleepScene() {
