@@ -57,11 +57,10 @@ public class StarBack : MonoBehaviour {
 		// 遊び場の高さの半分を超えた場合は、遊び場の高さだけマイナスする
 		float z = thisTransform.position.y - cameraTrasnform.position.y + screenViewHeight / 2;
 		thisTransform.position += vec3;
-		// z is measured before this frame's move, so wrapping lags one frame. The upper bound 10
-		// matches screenViewHeight only while it is 10.
+		// z is measured before this frame's move, so wrapping lags one frame.
 		if ( z < 0 ) {
 			thisTransform.position += starLength;
-		} else if ( z > 10 ) {
+		} else if ( z > screenViewHeight ) {
 			thisTransform.position -= starLength;
 		}
 	}
