@@ -55,12 +55,12 @@ public class StarBack : MonoBehaviour {
 		
 		// カメラから見て上方向に移動がオーバーしないように
 		// 遊び場の高さの半分を超えた場合は、遊び場の高さだけマイナスする
-		float z = thisTransform.position.y - cameraTrasnform.position.y + screenViewHeight / 2;
+		float heightInView = thisTransform.position.y - cameraTrasnform.position.y + screenViewHeight / 2;
 		thisTransform.position += vec3;
-		// z is measured before this frame's move, so wrapping lags one frame.
-		if ( z < 0 ) {
+		// heightInView is measured before this frame's move, so wrapping lags one frame.
+		if ( heightInView < 0 ) {
 			thisTransform.position += starLength;
-		} else if ( z > screenViewHeight ) {
+		} else if ( heightInView > screenViewHeight ) {
 			thisTransform.position -= starLength;
 		}
 	}
