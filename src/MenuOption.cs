@@ -31,10 +31,10 @@ public class MenuOption: MonoBehaviour {
 	
 	void Slidebar_Init(MenuObject_Slidebar slidebar) {
 		// Slider x positions come straight from the saved values.
-		if (slidebar.label == "BGM") slidebar.SetPosition(new Vector2((float)SaveData.BGMVolume, 0));
-		if (slidebar.label == "SE") slidebar.SetPosition(new Vector2((float)SaveData.SEVolume, 0));
+		if (slidebar.label == "BGM") slidebar.SetPosition(new Vector2(SaveData.BGMVolume, 0));
+		if (slidebar.label == "SE") slidebar.SetPosition(new Vector2(SaveData.SEVolume, 0));
 		// The LPF slider sets ControllerVX, not the ControllerLPF toggle.
-		if (slidebar.label == "LPF") slidebar.SetPosition(new Vector2((float)SaveData.ControllerVX, 0));
+		if (slidebar.label == "LPF") slidebar.SetPosition(new Vector2(SaveData.ControllerVX, 0));
 	}
 	
 	void Slidebar_Drag(MenuObject_Slidebar slidebar) {
