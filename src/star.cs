@@ -25,16 +25,16 @@ public class Star : MonoBehaviour {
 	}	
 
 	void OnBecameVisible() {
-        (animator).enabled = true; 
+        animator.enabled = true; 
     }
     void OnBecameInvisible() {
-        (animator).enabled = false; 
+        animator.enabled = false; 
     }
 
 	void Update () {
 		// Replays the animation only when the player's colour changes, and only while the star is
 		// on screen. The animator is turned off when the star leaves the screen.
-		if ( (animator).enabled && colorSwp != coPlayer.starType){
+		if ( animator.enabled && colorSwp != coPlayer.starType){
 			colorSwp = coPlayer.starType;
 			if (coPlayer.starType != color){
 				animator.Play(string.Format("Base Layer.Star{0}A",color));
