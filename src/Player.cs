@@ -348,9 +348,9 @@ public class Player : MonoBehaviour {
 				// Takes the colour digit from the fifth character of the object name, so star
 				// objects must be named Star1 to Star4; StageCreater strips "(Clone)" so the name
 				// still parses.
-				int swp = int.Parse(other.name[4].ToString());
+				int hitStarType = int.Parse(other.name[4].ToString());
 				// Star color check
-				if (swp == starType){
+				if (hitStarType == starType){
 					// Player Speed-Up
 					if (speed < 5){
 						speed ++;
@@ -361,7 +361,7 @@ public class Player : MonoBehaviour {
 				}else{
 					speed = 1;
 				}
-				starType = swp;
+				starType = hitStarType;
 				damageAction = false;
 				score += 500 * speed;
 				// A chain of the same colour gives a higher launch: speed 3 gives 10*3 - 3*3 = 21,
@@ -373,14 +373,14 @@ public class Player : MonoBehaviour {
 	
 				// change player particle color
 				var starEffect = GetComponentInChildren<ParticleSystem>();
-				// swp is 1 to 4, so materials are indexed from 0 to 3.
-				starEffect.renderer.material = starMaterial[swp-1];
+				// hitStarType is 1 to 4, so materials are indexed from 0 to 3.
+				starEffect.renderer.material = starMaterial[hitStarType-1];
 				starEffect.Play();
 				
 				// Star destroy
 				var ses = Instantiate(starDestroy, other.transform.position, Quaternion.identity) as ParticleSystem;
 				ses.transform.parent = Camera.main.transform;
-				ses.renderer.material = starMaterial[swp-1];
+				ses.renderer.material = starMaterial[hitStarType-1];
 				Destroy(ses.gameObject, 3);
 				
 				// Star lifecount
