@@ -3,9 +3,9 @@ using UnityEngine; using System.Collections;
 public class zFoxAppNeverSleepThisScene : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
-		zFoxAppNeverSleep go = zFoxAppNeverSleep.GetInstance();
+		zFoxAppNeverSleep appNeverSleep = zFoxAppNeverSleep.GetInstance();
 		// GetInstance returns null when no object named "zFoxAppNeverSleep" exists, and this call
 		// then throws.
-		go.SetNeverSleepScene();
+		appNeverSleep.SetNeverSleepScene();
 	}
 }
