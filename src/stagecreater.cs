@@ -88,9 +88,9 @@ public class StageCreater : MonoBehaviour {
 				posSw[rnd] = 2;
 				Vector3 pos;
 				pos = new Vector3(px+(rnd*MaxWidthSpace), py, 0);
-				SpriteRenderer star = (SpriteRenderer)MonoBehaviour.Instantiate(Ripple[0], pos, Quaternion.identity);
-				star.transform.parent = goStage.transform;
-				star.name = star.name.Replace("(Clone)", string.Empty);
+				SpriteRenderer ripple = (SpriteRenderer)MonoBehaviour.Instantiate(Ripple[0], pos, Quaternion.identity);
+				ripple.transform.parent = goStage.transform;
+				ripple.name = ripple.name.Replace("(Clone)", string.Empty);
 			}
 			
 			// Enemys
@@ -105,9 +105,9 @@ public class StageCreater : MonoBehaviour {
 				// reads it.
 				Vector3 pos;
 				pos = new Vector3(px+(rnd*MaxWidthSpace), py, 0);
-				SpriteRenderer star = (SpriteRenderer)MonoBehaviour.Instantiate(Enemys[0], pos, Quaternion.identity);
-				star.transform.parent = goStage.transform;
-				star.name = star.name.Replace("(Clone)", string.Empty);
+				SpriteRenderer enemy = (SpriteRenderer)MonoBehaviour.Instantiate(Enemys[0], pos, Quaternion.identity);
+				enemy.transform.parent = goStage.transform;
+				enemy.name = enemy.name.Replace("(Clone)", string.Empty);
 			}
 		}
 	}
